@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class SceneryScroll : MonoBehaviour
+{
+
+	void Start() {
+       
+    }
+	
+	
+	void Update () 
+	{
+	}
+}
