@@ -63,7 +63,7 @@ public class GameOverMenu : MonoBehaviour {
             // Run coins are added to the bank and saved before the run counters are zeroed.
             // Zeroing first would bank nothing.
             FindObjectOfType<GuiManager>().coinsInBank += FindObjectOfType<GuiManager>().coins;
-            PlayerPrefs.SetInt("Gold Coins", FindObjectOfType<GuiManager>().coinsInBank);
+            FindObjectOfType<GuiManager>().writeToFile("Gold Coins", FindObjectOfType<GuiManager>().coinsInBank);
             FindObjectOfType<GuiManager>().updateAchievments();
             FindObjectOfType<GuiManager>().UpdateLeaderboard();
             FindObjectOfType<GuiManager>().score = 0;
@@ -103,9 +103,9 @@ public class GameOverMenu : MonoBehaviour {
             FindObjectOfType<GuiManager>().gameOverMenu.SetActive(false);
             FindObjectOfType<GuiManager>().turnOffHUD();
             FindObjectOfType<GuiManager>().coinsInBank += FindObjectOfType<GuiManager>().coins;
-            PlayerPrefs.SetInt("Gold Coins", FindObjectOfType<GuiManager>().coinsInBank);
+            FindObjectOfType<GuiManager>().writeToFile("Gold Coins", FindObjectOfType<GuiManager>().coinsInBank);
             FindObjectOfType<GuiManager>().updateAchievments();
-            FindObjectOfType<GuiManager>().postScore();
+            FindObjectOfType<GuiManager>().UpdateLeaderboard();
             FindObjectOfType<GuiManager>().score = 0;
             FindObjectOfType<GuiManager>().coins = 0;
             FindObjectOfType<GuiManager>().beansEaten = 0;
@@ -239,7 +239,7 @@ public class GameOverMenu : MonoBehaviour {
         FindObjectOfType<GuiManager>().gameStarted = true;
         // Banking must come before coins is zeroed below.
         FindObjectOfType<GuiManager>().coinsInBank += FindObjectOfType<GuiManager>().coins;
-        PlayerPrefs.SetInt("Gold Coins", FindObjectOfType<GuiManager>().coinsInBank);
+        FindObjectOfType<GuiManager>().writeToFile("Gold Coins", FindObjectOfType<GuiManager>().coinsInBank);
         FindObjectOfType<GuiManager>().updateAchievments();
         FindObjectOfType<GuiManager>().UpdateLeaderboard();
         FindObjectOfType<GuiManager>().score = 0;
@@ -281,9 +281,9 @@ public class GameOverMenu : MonoBehaviour {
         FindObjectOfType<GuiManager>().gameOverMenu.SetActive(false);
         FindObjectOfType<GuiManager>().turnOffHUD();
         FindObjectOfType<GuiManager>().coinsInBank += FindObjectOfType<GuiManager>().coins;
-        PlayerPrefs.SetInt("Gold Coins", FindObjectOfType<GuiManager>().coinsInBank);
+        FindObjectOfType<GuiManager>().writeToFile("Gold Coins", FindObjectOfType<GuiManager>().coinsInBank);
         FindObjectOfType<GuiManager>().updateAchievments();
-        FindObjectOfType<GuiManager>().postScore();
+        FindObjectOfType<GuiManager>().UpdateLeaderboard();
         FindObjectOfType<GuiManager>().score = 0;
         FindObjectOfType<GuiManager>().coins = 0;
         FindObjectOfType<GuiManager>().beansEaten = 0;

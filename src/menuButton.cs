@@ -217,7 +217,7 @@ public class menuButton : MonoBehaviour {
 
 				FindObjectOfType<GuiManager> ().firstItemBought = true;
 				FindObjectOfType<GuiManager>().giftsBought++;
-				PlayerPrefs.SetInt ("GiftsBought", FindObjectOfType<GuiManager> ().giftsBought);
+				FindObjectOfType<GuiManager> ().writeToFile ("GiftsBought", FindObjectOfType<GuiManager> ().giftsBought);
 				FindObjectOfType<GuiManager> ().boughtItem = true;
 				FindObjectOfType<GuiManager> ().updateAchievments ();
 				// The charge uses giftShopCoinMod before it is raised below, matching the price
