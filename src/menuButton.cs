@@ -151,7 +151,7 @@ public class menuButton : MonoBehaviour {
 
 		// Checked every frame so an unlock saved elsewhere while this menu is open updates the
 		// button without a reload.
-		if (unlockString != string.Empty && PlayerPrefs.GetInt (unlockString) == 1) {
+		if (unlockString != string.Empty && FindObjectOfType<GuiManager> ().readFromFile (unlockString) == 1) {
 			priceText.GetComponent<TextObjectScript> ().boughtText = true;
 			giftObject.GetComponent<Image> ().sprite = openGiftSprite;
 			descriptionText.SetActive (true);
