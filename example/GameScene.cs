@@ -195,14 +195,15 @@ public class GameScene
         var fartman = Obj("fartman", x: -13f, tag: "FartMan");
         fartman.AddComponent<SpriteRenderer>();
         fartman.AddComponent<Animator>();
-        fartman.AddComponent<Collider2D>();
+        fartman.AddComponent<Collider2D>().size = new Vector2(2f, 2f);
         player = fartman.AddComponent<FartMan>();
         player.enabled = false;
         player.gravity = 0.1f;
         player.fartAcceleration = 0.3f;
         player.gravityLimit = -8f;
         player.fartAccelerationLimit = 8f;
-        player.xSpeed = 5f;
+        player.xSpeed = 8f;
+        player.fartMod = 0f;
         player.attackXSpeed = 10f;
         player.baseFartCost = player.fartCost = 0.25f;
         player.bastFartAttackCost = player.fartAttackCost = 0.5f;
@@ -247,9 +248,9 @@ public class GameScene
         Resources.Add("fartman purple", Prefab("fartman purple", collider: false));
         Resources.Add("fartman green", Prefab("fartman green", collider: false));
 
-        objectSpawner = Obj("ObjectSpawner", x: 20f).AddComponent<ObjectSpawner>();
+        objectSpawner = Obj("ObjectSpawner", x: 18f).AddComponent<ObjectSpawner>();
         objectSpawner.player = fartman;
-        objectSpawner.upLimit = 8f;
+        objectSpawner.upLimit = 9f;
         objectSpawner.bottomLimit = -8f;
         objectSpawner.spawnXInc = 6f;
         objectSpawner.objectsToSpawn = new[] { "Beans", "Cheese", "Pizza", "Coin", "Coin", "Flying Vulture", "Plane", "Blimp", "Grim Reaper", "Power Up" }
