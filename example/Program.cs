@@ -82,7 +82,7 @@ public static class Program
         var gui = scene.gui;
         var p = scene.player;
         Engine.Print(string.Format(CultureInfo.InvariantCulture,
-            "score {0} | coins {1} | bank {2} | lives {3} | power {4:0.00}/{5:0.00} | player {6} | gameStarted {7} | gameOver {8} | revived {9}",
-            gui.score, gui.coins, gui.coinsInBank, p.life, p.fartPower, p.fartPowerLimit, p.transform.position, gui.gameStarted, gui.gameOver, gui.hasBeenRevived));
+            "score {0} | coins {1} | bank {2} | lives {3} | power {4:0.00}/{5:0.00} | player {6} | gameStarted {7} | gameOver {8}",
+            gui.score, gui.coins, gui.coinsInBank, p.life, p.fartPower, p.fartPowerLimit, p.transform.position, gui.gameStarted, gui.gameOver));
     }
 }
