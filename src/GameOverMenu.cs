@@ -318,7 +318,7 @@ public class GameOverMenu : MonoBehaviour {
         mainMenu.transform.position = mainMenu.GetComponent<MainMenu>().startPos;
         mainMenu.GetComponent<MainMenu>().turnOnButtons();
 
-        FindObjectOfType<GiftShop>().softReset();
+        giftShopMenu.GetComponent<GiftShop>().softReset();
 
         lootText.SetActive(false);
         diedText.SetActive(false);

@@ -41,6 +41,7 @@ public class MainMenu : MonoBehaviour
             FindObjectOfType<GuiManager>().mainMenuOff = true;
 
             // GiftShop.Update brings the main menu back once the shop has slid down again.
+            giftShop.SetActive(true);
             for (int i = 0; i < giftShop.transform.childCount; i++)
             {
                 giftShop.transform.GetChild(i).gameObject.SetActive(true);

@@ -650,6 +650,23 @@ public class GameTests : IDisposable
     }
 
     [Fact]
+    public void AfterAGameOverReviveTheMainMenuAndTheGiftShopStillWork()
+    {
+        Play();
+        Fall();
+        GiveUp();
+        Click("Revive");
+        Engine.Run(4f);
+        Fall();
+        GiveUp();
+        Click("Main Menu");
+        Assert.False(Over.lootText.activeSelf);
+        Click("Gift Shop");
+        Engine.Run(1f);
+        Assert.True(scene.giftShop.isDisplayed);
+    }
+
+    [Fact]
     public void TheReviewPanelComesAtPlaysTwoFiveAndEightAndTheAdPanelAtFiveAndTen()
     {
         var review = new System.Collections.Generic.List<int>();
