@@ -38,7 +38,7 @@ public class GameScene
     {
         var found = buttons.FirstOrDefault(b => b.name == name && b.button.activeInHierarchy);
         if (found.onClick == null) return false;
-        found.onClick();
+        Engine.Safely(found.onClick);
         return true;
     }
 
