@@ -89,8 +89,6 @@ namespace UnityEngine
             get { return active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); }
         }
 
-        internal override bool gone { get { return removed; } }
-
         /// <summary>A new object in the scene.</summary>
         public GameObject(string name) : this(name, true) { }
 
