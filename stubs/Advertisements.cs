@@ -1,6 +1,5 @@
 // Stand-in for the ad service: an ad is always ready, showing one prints its placement, and the
-// viewer's result comes back when the ad has played, AdSeconds later: Finished, unless a test has
-// set NextResult. No ad is shown.
+// viewer's result comes back at once: Finished, unless a test has set NextResult. No ad is shown.
 using System;
 
 namespace UnityEngine.Advertisements
@@ -15,15 +14,13 @@ namespace UnityEngine.Advertisements
     public static class Advertisement
     {
         public static ShowResult NextResult = ShowResult.Finished;
-        public const float AdSeconds = 5f;
 
         public static bool IsReady(string placementId) { return true; }
 
         public static void Show(string placementId, ShowOptions options)
         {
             Engine.Print("[ad] " + placementId);
-            var result = NextResult;
-            Engine.After(AdSeconds, () => options.resultCallback(result));
+            options.resultCallback(NextResult);
         }
     }
 }

@@ -364,7 +364,7 @@ public class GameTests : IDisposable
         Assert.True(Said("[sound] Fartman Scream"));
 
         Click("Watch Ad");
-        Engine.Run(Advertisement.AdSeconds + 4f);
+        Engine.Run(4f);
         Fall();
         Assert.False(Gui.reviveCanvas.activeSelf);
         Assert.True(Gui.gameOverWindow.activeSelf);
@@ -396,7 +396,6 @@ public class GameTests : IDisposable
         Fall();
         Click("Watch Ad");
         Assert.True(Said("[ad] rewardedVideo"));
-        Engine.Run(Advertisement.AdSeconds);
         Assert.True(Player.revive);
         Assert.False(Gui.reviveCanvas.activeSelf);
         Assert.Equal(7, Gui.coins);
@@ -529,7 +528,6 @@ public class GameTests : IDisposable
         GiveUp();
         Click("Main Menu");
         Click("Watch");
-        Engine.Run(Advertisement.AdSeconds);
         Assert.Equal(500, Gui.coinsInBank);
         Assert.False(Gui.watchAdPanel.activeSelf);
         Click("Close");
@@ -538,7 +536,6 @@ public class GameTests : IDisposable
         Advertisement.NextResult = ShowResult.Skipped;
         Gui.turnOnAdPanel();
         Click("Watch");
-        Engine.Run(Advertisement.AdSeconds);
         Assert.Equal(500, Gui.coinsInBank);
         Assert.False(Gui.watchAdPanel.activeSelf);
         Assert.False(Gui.thanksForWatchingCanvas.activeSelf);
