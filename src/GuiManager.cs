@@ -1068,7 +1068,7 @@ public class GuiManager : MonoBehaviour {
         // instead. Either way, the revive prompt is closed.
         if(result == ShowResult.Finished)
         {
-            FindObjectOfType<GameOverMenu>().reviveFartMan(false);
+            gameOverMenu.GetComponent<GameOverMenu>().reviveFartMan(false);
             turnOffReviveCanvas();
         }
         else if (result == ShowResult.Skipped || result == ShowResult.Failed)
