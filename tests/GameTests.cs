@@ -114,10 +114,10 @@ public class GameTests : IDisposable
     [Fact]
     public void FirstStartWritesTheSaveFilesAndOwnedGiftsSetTheStart()
     {
-        Assert.Equal(0, Saved("Gold Coins"));
-        Assert.Equal(1, Saved("GiftShopCoinMod"));
-        Assert.Equal(0, Saved("StaminaPill#10"));
-        Assert.Equal(0, Saved("GiftsBought"));
+        var files = Directory.GetFiles(folder, "*.txt").Select(Path.GetFileNameWithoutExtension).ToList();
+        Assert.Equal(32, files.Count);
+        Assert.Contains("StaminaPill#10", files);
+        Assert.All(files, f => Assert.Equal(f == "GiftShopCoinMod" ? 1 : 0, Saved(f)));
         Assert.Equal(3, Gui.startingLife);
         Assert.Equal(1, Gui.startingStaminaPills);
 
