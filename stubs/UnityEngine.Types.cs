@@ -114,8 +114,6 @@ namespace UnityEngine
     public static class Time
     {
         public static float deltaTime { get { return 1f / 60f; } }
-
-        public static float time { get { return Engine.frame * deltaTime; } }
     }
 
     public static class Debug
