@@ -64,7 +64,8 @@ public static class Program
         }
     }
 
-    static void Hold(int button, float seconds)
+    /// <summary>Holds a mouse button down for that many seconds of frames.</summary>
+    public static void Hold(int button, float seconds)
     {
         Input.SetMouseButton(button, true);
         Engine.Run(seconds);

@@ -62,13 +62,6 @@ public class GameTests : IDisposable
         Player.jumpForce = 0f;
     }
 
-    void Hold(int button, float seconds)
-    {
-        Input.SetMouseButton(button, true);
-        Engine.Run(seconds);
-        Input.SetMouseButton(button, false);
-    }
-
     GameObject Put(string prefab, float dx = 0f, float dy = 0f)
     {
         return UnityEngine.Object.Instantiate(scene.prefabs[prefab], Player.transform.position + new Vector3(dx, dy, 0f), Quaternion.identity);
@@ -161,7 +154,7 @@ public class GameTests : IDisposable
         var start = Player.transform.position;
         float camera = Camera.main.transform.position.x, spawner = scene.objectSpawner.transform.position.x;
         int score = Gui.score;
-        Hold(0, 1f);
+        Program.Hold(0, 1f);
         Assert.True(Player.transform.position.y > start.y + 2f);
         Assert.Equal(0.75f, Player.fartPower, 2);
         Engine.Run(1f);
