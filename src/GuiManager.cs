@@ -841,6 +841,7 @@ public class GuiManager : MonoBehaviour {
             FartMan.GetComponent<FartMan>().staminaPills = startingStaminaPills;
             FartMan.GetComponent<FartMan>().staminaBarMod = 0.5f * startingStaminaPills;
             FartMan.GetComponent<FartMan>().fartPower = startingStaminaPills;
+            FartMan.GetComponent<FartMan>().fartPowerLimit = startingStaminaPills;
             FartMan.GetComponent<FartMan>().jumpForce = FartMan.GetComponent<FartMan>().baseJumpForce;
             var midIsh = Camera.main.ScreenToWorldPoint(new Vector3(Screen.width/8f, 0));
             var position = new Vector2(midIsh.x, transform.position.y);
@@ -1083,9 +1084,8 @@ public class GuiManager : MonoBehaviour {
     {
         if(result == ShowResult.Finished)
         {
-            // The 500 coins are added in memory only. Nothing is written to the Gold Coins file in
-            // this method.
             coinsInBank += 500;
+            writeToFile("Gold Coins", coinsInBank);
             turnOffAdPanel();
             turnOnThanksCanvas();
         }

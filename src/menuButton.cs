@@ -269,6 +269,7 @@ public class menuButton : MonoBehaviour {
 				FindObjectOfType<GuiManager> ().coinsInBank -= itemPrice * FindObjectOfType<GuiManager> ().startingLife;
 				FindObjectOfType<GuiManager> ().writeToFile ("Gold Coins", FindObjectOfType<GuiManager> ().coinsInBank);
 				FindObjectOfType<GuiManager> ().startingLife += 1;
+				FindObjectOfType<GuiManager> ().writeToFile ("Heart#" + (FindObjectOfType<GuiManager> ().startingLife - 3), 1);
 			}
 
 			else if (FindObjectOfType<GuiManager> ().makePurchase (selection, unlockString, forFood, true, itemPrice * FindObjectOfType<GuiManager> ().startingLife) && giftPurchased && !itemPurchased && trackHearts && !trackStamina && FindObjectOfType<GuiManager> ().startingLife < 11) {
@@ -277,6 +278,7 @@ public class menuButton : MonoBehaviour {
 				FindObjectOfType<GuiManager> ().writeToFile ("Gold Coins", FindObjectOfType<GuiManager> ().coinsInBank);
 
 				FindObjectOfType<GuiManager> ().startingLife += 1;
+				FindObjectOfType<GuiManager> ().writeToFile ("Heart#" + (FindObjectOfType<GuiManager> ().startingLife - 3), 1);
 			}
 
 			else if (FindObjectOfType<GuiManager> ().makePurchase (selection, unlockString, forFood, true, itemPrice * (FindObjectOfType<GuiManager> ().startingStaminaPills + 1)) && giftPurchased && !itemPurchased && !trackHearts && trackStamina && FindObjectOfType<GuiManager> ().startingStaminaPills == 7) {
@@ -287,6 +289,7 @@ public class menuButton : MonoBehaviour {
 				FindObjectOfType<GuiManager> ().coinsInBank -= itemPrice * (FindObjectOfType<GuiManager> ().startingStaminaPills + 1) ;
 				FindObjectOfType<GuiManager> ().writeToFile ("Gold Coins", FindObjectOfType<GuiManager> ().coinsInBank);
 				FindObjectOfType<GuiManager> ().startingStaminaPills += 1;
+				FindObjectOfType<GuiManager> ().writeToFile ("StaminaPill#" + (FindObjectOfType<GuiManager> ().startingStaminaPills - 1), 1);
 			}
 
 			else if (FindObjectOfType<GuiManager> ().makePurchase (selection, unlockString, forFood, true, itemPrice * (FindObjectOfType<GuiManager> ().startingStaminaPills + 1)) && giftPurchased && !itemPurchased && !trackHearts && trackStamina && FindObjectOfType<GuiManager> ().startingStaminaPills < 7) {
@@ -295,6 +298,7 @@ public class menuButton : MonoBehaviour {
 				FindObjectOfType<GuiManager> ().writeToFile ("Gold Coins", FindObjectOfType<GuiManager> ().coinsInBank);
 
 				FindObjectOfType<GuiManager> ().startingStaminaPills += 1;
+				FindObjectOfType<GuiManager> ().writeToFile ("StaminaPill#" + (FindObjectOfType<GuiManager> ().startingStaminaPills - 1), 1);
 			}
 
 			else {

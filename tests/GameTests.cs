@@ -457,28 +457,46 @@ public class GameTests : IDisposable
         Click("Stamina Gift");
         Assert.Equal(0, Gui.coinsInBank);
         Assert.True(Said("[sound] Denied"));
+        Gui.coinsInBank = 1150;
+        Click("Stamina Gift");
+        Assert.Equal(5, Gui.startingLife);
+        Click("Stamina Item");
+        Assert.Equal(3, Gui.startingStaminaPills);
 
         Input.PressKey(KeyCode.Escape);
         Engine.Run(1f);
         Assert.True(scene.mainMenu.gameObject.activeSelf);
         Assert.False(Gui.mainMenuOff);
         Assert.Equal(0, Enumerable.Range(0, scene.giftShop.transform.childCount).Count(i => scene.giftShop.transform.GetChild(i).gameObject.activeSelf));
+        Open();
+        Assert.Equal(5, Gui.startingLife);
+        Assert.Equal(3, Gui.startingStaminaPills);
     }
 
     [Fact]
     public void ANewStartKeepsTheBankTheGiftAndTheCount()
     {
         Gui.coinsInBank = 150;
+        Play();
+        Gui.coins = 9;
+        Fall();
+        GiveUp();
+        Click("Main Menu");
         Click("Gift Shop");
         Engine.Run(1f);
         Click("Stamina Gift");
         Input.PressKey(KeyCode.Escape);
         Engine.Run(1f);
         Play();
-        Gui.coins = 9;
+        Assert.Equal(2f, Player.fartPower);
+        Assert.Equal(2f, Player.fartPowerLimit);
+        Meet("Stamina Pill");
+        Meet("Stamina Pill");
         Fall();
         GiveUp();
-        Click("Main Menu");
+        Click("Retry");
+        Engine.Run(3.05f);
+        Assert.Equal(2f, Player.fartPowerLimit);
         Open();
         Assert.Equal(59, Gui.coinsInBank);
         Assert.Equal(1, Gui.giftsBought);
@@ -522,6 +540,7 @@ public class GameTests : IDisposable
         Click("Main Menu");
         Click("Watch");
         Assert.Equal(500, Gui.coinsInBank);
+        Assert.Equal(500, Saved("Gold Coins"));
         Assert.False(Gui.watchAdPanel.activeSelf);
         Click("Close");
         Assert.False(Gui.thanksForWatchingCanvas.activeSelf);
