@@ -234,6 +234,7 @@ public class GameOverMenu : MonoBehaviour {
         FindObjectOfType<GuiManager>().coinsTextObject.SetActive(true);
         FindObjectOfType<GuiManager>().scoreTextObject.SetActive(true);
         FindObjectOfType<GuiManager>().staminaBar.SetActive(true);
+        FindObjectOfType<GuiManager>().setupHUD();
 
         FindObjectOfType<GuiManager>().gameOver = false;
         FindObjectOfType<GuiManager>().gameStarted = true;

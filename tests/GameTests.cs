@@ -406,6 +406,7 @@ public class GameTests : IDisposable
         Assert.Equal(12, Gui.coinsInBank);
         Assert.Equal(12, Saved("Gold Coins"));
         Assert.Equal(0, Gui.coins);
+        Assert.True(Gui.gameHUDCanvas.activeSelf);
         Assert.InRange(Social.Scores.Single().score, 40, 42);
         Assert.False(Gui.gameOver);
         Engine.Run(3.05f);
