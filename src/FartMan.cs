@@ -250,7 +250,7 @@ public class FartMan : MonoBehaviour {
 			jumpForce = fartAccelerationLimit;
 		}
 		//check to see if we are farting
-		if ((Input.GetMouseButton (0) && !Input.GetMouseButton (1) && fartPower >= 0f && !fartAttacking && !isHit && !revive) || Input.touchCount == 1 && fartPower > 0f && fartRate == fartRateLimit && !fartAttacking && !isHit && !revive) {
+		if ((Input.GetMouseButton (0) && !Input.GetMouseButton (1) && fartPower > 0f && !fartAttacking && !isHit && !revive) || Input.touchCount == 1 && fartPower > 0f && fartRate == fartRateLimit && !fartAttacking && !isHit && !revive) {
 			farting = true;
 			GetComponent<Animator> ().SetBool ("Farting", true);
 			if (!infiniteFartPower) {

@@ -52,7 +52,7 @@ public class Food : MonoBehaviour {
 
         // Removes the item when the run ends or once it is more than 10 units behind the hero on
         // x.
-        if (GameObject.FindGameObjectWithTag("GUI").GetComponent<GuiManager>().gameOver || transform.position.x < GameObject.Find("fartman").transform.position.x - 10)
+        if (GameObject.FindGameObjectWithTag("GUI").GetComponent<GuiManager>().gameOver || GameObject.Find("fartman") && transform.position.x < GameObject.Find("fartman").transform.position.x - 10)
         {
             Destroy(gameObject);
         }

@@ -1285,12 +1285,12 @@ public class GuiManager : MonoBehaviour {
 
         if(readFromFile("GreenOutfit") == 1)
         {
-            costumes[1] = Resources.Load("fartman green") as GameObject;
+            costumes[2] = Resources.Load("fartman green") as GameObject;
         }
         
         if(readFromFile("PurpleOutfit") == 1)
         {
-            costumes[2] = Resources.Load("fartman purple") as GameObject;
+            costumes[1] = Resources.Load("fartman purple") as GameObject;
         }
 
         //Set Gold Coins

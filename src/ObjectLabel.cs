@@ -139,8 +139,8 @@ public class ObjectLabel : MonoBehaviour
  
 
 
-        // This branch reads target with no null check, so clamping needs a live target.
-        if (clampToScreen){
+        // Clamping needs a live target; without one a clamped label stays where it is.
+        if (clampToScreen && target != null){
 
             Vector3 relativePosition = camTransform.InverseTransformPoint(target.position);
 			// Keeps the point at least one unit in front of the camera, so a target behind it
@@ -150,7 +150,7 @@ public class ObjectLabel : MonoBehaviour
 			thisTransform.position = new Vector3(Mathf.Clamp(thisTransform.position.x, clampBorderSize, 1.0f - clampBorderSize),
 				                                             Mathf.Clamp(thisTransform.position.y, clampBorderSize, 1.0f - clampBorderSize),
 				                                             thisTransform.position.z);
-		} else {
+		} else if (!clampToScreen) {
 
 			// update position
             if (target != null)

@@ -46,9 +46,8 @@ public class ObjectSpawner : MonoBehaviour
     void spawnObject()
     {
 
-        // The float cast is truncated; Random.Range with floats can return the maximum, which
-        // would give an index of Length.
-        int randomNum = (int)(Random.Range(0f, (float)objectsToSpawn.Length));
+        // The int Random.Range excludes its maximum, so the index stays below Length.
+        int randomNum = Random.Range(0, objectsToSpawn.Length);
 
 
         if (player != null && player.GetComponent<FartMan>().life > 0)

@@ -39,9 +39,9 @@ public class PowerUp : MonoBehaviour {
             Gui = GameObject.FindGameObjectWithTag("GUI").GetComponent<GuiManager>();
 
             Random.seed = (int)(System.DateTime.Now.Ticks);
-            // As in ObjectSpawner, the truncated float range could in rare cases produce an index
-            // equal to the array length.
-            int randPow = (int)(Random.Range(0f, (float)Gui.powerups.Length));
+            // As in ObjectSpawner, the int range excludes its maximum, so the index stays below
+            // the array length.
+            int randPow = Random.Range(0, Gui.powerups.Length);
             // An empty slot in the list, or an object already marked as a stamina pill, is
             // destroyed instead of being changed.
             if (Gui.powerups[randPow] != null && !StaminaPill)

@@ -166,6 +166,12 @@ public class GameTests : IDisposable
         Assert.Equal(24f, Player.transform.position.x - start.x, 1);
         Assert.Equal(24f, Camera.main.transform.position.x - camera, 1);
         Assert.Equal(24f, scene.objectSpawner.transform.position.x - spawner, 1);
+
+        // Held on with an empty meter, no new fart starts.
+        Hover();
+        Player.fartPower = 0f;
+        Program.Hold(0, 0.5f);
+        Assert.Empty(UnityEngine.Object.FindObjectsOfType<GasCloud>());
     }
 
     [Fact]
@@ -445,6 +451,7 @@ public class GameTests : IDisposable
         Assert.Equal(5, Saved("GiftShopCoinMod"));
         Assert.Equal(1, Saved("GiftsBought"));
         Assert.Equal("Bought", GameObject.Find("Green Outfit Tag").GetComponent<Text>().text);
+        Assert.Equal("fartman green", Gui.costumes[2]?.name);
 
         Click("Heart Gift");
         Assert.Equal(200, Gui.coinsInBank);
