@@ -262,7 +262,7 @@ public class FartMan : MonoBehaviour {
 			// frames.
 			fartRate = 0;
 			if (fartParticles == null) {
-				fartParticles = Instantiate (fartObject, new Vector2 (transform.position.x - 0.5f, transform.position.y - 0.5f), fartObject.transform.rotation) as GameObject;
+				fartParticles = Instantiate (fartObject, new Vector2 (transform.position.x - 0.5f, transform.position.y - 0.5f), fartObject.transform.rotation);
 			}
 
 			fartIndex++;
@@ -319,7 +319,7 @@ public class FartMan : MonoBehaviour {
 				fartParticles = null;
 			}
 			if (fartParticles == null) {
-				fartParticles = Instantiate (fartAttackParticles, new Vector2 (transform.position.x - 0.5f, transform.position.y - 0.5f), fartObject.transform.rotation) as GameObject;
+				fartParticles = Instantiate (fartAttackParticles, new Vector2 (transform.position.x - 0.5f, transform.position.y - 0.5f), fartObject.transform.rotation);
 			}
 			//play the new
 			if (!fartParticles.GetComponent<ParticleSystem> ().isPlaying) {
@@ -607,7 +607,7 @@ public class FartMan : MonoBehaviour {
 			// damage are skipped.
 			if (powerUp.Rocket == true && rocketOn == false) {
 				rocketOn = true;
-				rocket = Instantiate (rocketShipPrefab, new Vector2 (transform.position.x + 3f, transform.position.y), transform.rotation) as GameObject;
+				rocket = Instantiate (rocketShipPrefab, new Vector2 (transform.position.x + 3f, transform.position.y), transform.rotation);
 				GetComponent<SpriteRenderer> ().enabled = false;
 				if (fartParticles != null) {
 					fartParticles.GetComponent<ParticleSystem> ().Stop ();

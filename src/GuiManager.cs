@@ -591,7 +591,6 @@ public class GuiManager : MonoBehaviour {
 
     void OnGUI()
     {
-        GUIStyle titleTextStyle = TitleText;
 
 
 
