@@ -456,11 +456,11 @@ public class FartMan : MonoBehaviour {
 
 		if ((collision.gameObject.tag == "Coin") || (collision.gameObject.tag == "Coin" && fartAttacking && GoldMagnet)) {
 			// A coin is worth 1, or 2 while X2Multiplier is on.
-			int coinIndex = 1;
+			int coinValue = 1;
 			if (X2Multiplier) {
-				coinIndex = 2;
+				coinValue = 2;
 			}
-			GameObject.FindGameObjectWithTag ("GUI").GetComponent<GuiManager> ().coins += coinIndex;
+			GameObject.FindGameObjectWithTag ("GUI").GetComponent<GuiManager> ().coins += coinValue;
 			GameObject.Find ("Coin Pickup").GetComponent<AudioSource> ().Play ();
 			Destroy (collision.gameObject);
 		}

@@ -1301,7 +1301,7 @@ public class GuiManager : MonoBehaviour {
     }
 
     //Write function
-    public void writeToFile(string fileName, int var)
+    public void writeToFile(string fileName, int value)
     {
         
         StreamWriter writer;
@@ -1317,7 +1317,7 @@ public class GuiManager : MonoBehaviour {
            
             writer = new StreamWriter(file);
         }
-        writer.Write(var);
+        writer.Write(value);
         writer.Close();   
     }
 
